@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace TalraRio.Entities.Sync
+{
+    [DataContract]
+    public enum MatchAction
+    {
+        [EnumMember]
+        Update,
+        [EnumMember]
+        Discard,
+        [EnumMember]
+        AddNew
+    }
+}
