@@ -29,9 +29,13 @@ namespace TalraRio
         public IntegrationMapping readIntegrationXML()
         {
             try
-            { 
-                // Returns an empty mapping; no file is read.
-                return new IntegrationMapping();
+            {
+                // Reads back the fixed file that writeIntegrationXML writes.
+                XmlSerializer ser = new XmlSerializer(typeof(IntegrationMapping));
+                using (StreamReader xmlReader = new StreamReader(@"C:\Test.xml"))
+                {
+                    return (IntegrationMapping)ser.Deserialize(xmlReader);
+                }
             }
             catch (Exception)
             {

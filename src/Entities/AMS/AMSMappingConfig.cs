@@ -3,14 +3,6 @@ using System.Configuration;
 
 namespace TalraRio.Entities.AMS
 {
-    public enum AMSType
-    {
-        CartéGraph,
-        Hansen,
-        Lucity,
-        None
-    }
-
     /// <summary>
     /// One link between an inspection database and an asset management system, stored as a config
     /// element. Properties read and write the base indexer, so values persist only when the owning
@@ -65,9 +57,9 @@ namespace TalraRio.Entities.AMS
             }
             set
             {
-                // Writes the enum name, not its number, so reordering the enum members does not
-                // change stored values.
-                this["AMSType"] = value.ToString();
+                // The enum converter writes the name, not its number, so reordering the enum
+                // members does not change stored values.
+                this["AMSType"] = value;
             }
         }
 

@@ -22,6 +22,10 @@ namespace TalraRio.Entities.Accela
         public string agencyEnvironment { get; set; }
     }
 
+    public class UserProfile
+    {
+    }
+
     public class CurrentUserProfile
     {
         public UserProfile userProfile { get; set; }

@@ -87,11 +87,10 @@ namespace TalraRio.Entities.Sync
         [DataMember()]
         public int ITLength { get; set; }
         /// <summary>
-        /// Typed as IntegrationMap rather than IntegrationMask, so a mask set here nests another
-        /// field mapping.
+        /// The mask applied to the external value before it is written to the field.
         /// </summary>
         [DataMember()]
-        public IntegrationMap Mask { get; set; }
+        public IntegrationMask Mask { get; set; }
     }
 
     /// <summary>

@@ -85,10 +85,7 @@ namespace TalraRio.Entities.Sync
 
         #endregion
 
-        /// <summary>
-        /// DefaultMediaPath has no [DataMember], so the DataContractSerializer leaves it out and a
-        /// client receives it as false whatever the service set.
-        /// </summary>
+        [DataMember]
         public bool DefaultMediaPath { get; set; }
 
         [DataMember]
