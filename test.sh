@@ -1,6 +1,26 @@
 #!/usr/bin/env bash
-# Builds the library and runs its tests under Mono.
+# Starts the stand-ins the tests need, builds the library and runs its tests under Mono, then ends
+# the stand-ins by their pids.
 set -euo pipefail
 cd "$(dirname "$0")"
+
+work=$(mktemp -d)
+pids=()
+stop() { kill "${pids[@]}" 2>/dev/null || true; rm -rf "$work"; }
+trap stop EXIT
+
+wait_port() {
+    for _ in $(seq 1 100); do
+        (echo > "/dev/tcp/127.0.0.1/$1") 2>/dev/null && return 0
+        sleep 0.2
+    done
+    echo "nothing listens on port $1" >&2
+    return 1
+}
+
+# SQL Server stand-in
+export TALRARIO_SQLSERVER="127.0.0.1,14330"
+python3 stubs/tds_sqlite_server.py 14330 "$work/sql" & pids+=($!)
+wait_port 14330
 
 dotnet test tests/TalraRio.Tests

@@ -13,8 +13,9 @@ namespace TalraRio
     public static class MergeSharedMethods
     {
         /// <summary>
-        /// Each row in mergeRows must carry "Table Name", "Field Name", "New Value", "Merge_GUID"
-        /// and "Update_ID". All rows share one open connection and run without a transaction, so a
+        /// Each row in mergeRows must carry "Table Name", "Field Name", "Current Value", "New Value",
+        /// "Merge_GUID" and "Update_ID". Approving writes New Value into the target table, rejecting
+        /// writes Current Value back. All rows share one open connection and run without a transaction, so a
         /// failure partway leaves the earlier rows applied.
         /// </summary>
         public static void SubmitLogItems(IList<DataRowView> mergeRows, ITDBConnection itCon, bool approve)
@@ -48,8 +49,7 @@ namespace TalraRio
                             // The date is sent as local-culture text, so the database must be able
                             // to parse that format into Update_Date.
                             AddParameter(cmd, "@date", DateTime.Now.ToString());
-                            // The same approve flag is recorded, so a rejected change still writes
-                            // New Value into the target table. The flag only marks the log row.
+                            // The approve flag is recorded on the log row with the review date.
                             AddParameter(cmd, "@approved", approve);
                             AddParameter(cmd, "@id", row["Update_ID"]);
                             cmd.ExecuteNonQuery();
@@ -106,9 +106,9 @@ namespace TalraRio
             {
                 string updateSpotQuery = string.Format("SET {0} = @value",
                                                        QuoteIdentifier(row["Field Name"].ToString()));
-                // The new value is always sent as text, so the database converts it to the
-                // column's type. A null cell becomes an empty string, not NULL.
-                AddParameter(cmd, "@value", row["New Value"].ToString());
+                // The value is always sent as text, so the database converts it to the column's
+                // type. A null cell becomes an empty string, not NULL.
+                AddParameter(cmd, "@value", row[approve ? "New Value" : "Current Value"].ToString());
 
                 string whereClause = "WHERE Merge_GUID = @guid";
                 AddParameter(cmd, "@guid", row["Merge_GUID"].ToString());
