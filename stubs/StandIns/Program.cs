@@ -1,0 +1,35 @@
+// Stand-in for the suite's host service (and, on its own port, for the Cityworks REST service), for
+// testing the library where neither can be had. It is not the host: it serves IAlmeTroHost on
+// net.tcp://127.0.0.1:8101/AlmeTro with the binding AlmeTroHostProxy uses, built on this library,
+// and holds its state in memory.
+//
+//     mono StandIns.exe LOG_FOLDER
+using System;
+using System.ServiceModel;
+using System.Threading;
+using TalraRio.Entities.AlmeTroHost;
+
+namespace TalraRio.StandIns
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            NetTcpBinding binding = new NetTcpBinding();
+            binding.MaxReceivedMessageSize = Int32.MaxValue;
+            binding.ReaderQuotas.MaxArrayLength = Int32.MaxValue;
+            binding.ReaderQuotas.MaxBytesPerRead = Int32.MaxValue;
+            binding.ReaderQuotas.MaxStringContentLength = Int32.MaxValue;
+            binding.ReaderQuotas.MaxDepth = Int32.MaxValue;
+            binding.SendTimeout = new TimeSpan(0, 20, 0);
+            binding.ReceiveTimeout = new TimeSpan(0, 20, 0);
+
+            ServiceHost host = new ServiceHost(new HostService(args[0]));
+            host.AddServiceEndpoint(typeof(IAlmeTroHost), binding, "net.tcp://127.0.0.1:8101/AlmeTro");
+            host.Open();
+            Console.WriteLine("Host service stand-in on net.tcp://127.0.0.1:8101/AlmeTro");
+
+            Thread.Sleep(Timeout.Infinite);
+        }
+    }
+}
