@@ -23,10 +23,12 @@ export TALRARIO_SQLSERVER="127.0.0.1,14330"
 python3 stubs/tds_sqlite_server.py 14330 "$work/sql" & pids+=($!)
 wait_port 14330
 
-# Host service stand-in (and, later on its own port, the Cityworks one)
+# Host service stand-in, with the Cityworks stand-in on its own port
 dotnet build stubs/StandIns
 export TALRARIO_HOST_LOGS="$work/host-logs"
-mono stubs/StandIns/bin/Debug/net48/StandIns.exe "$TALRARIO_HOST_LOGS" & pids+=($!)
+export TALRARIO_CITYWORKS="http://127.0.0.1:8102"
+mono stubs/StandIns/bin/Debug/net48/StandIns.exe "$TALRARIO_HOST_LOGS" 8102 & pids+=($!)
 wait_port 8101
+wait_port 8102
 
 dotnet test tests/TalraRio.Tests

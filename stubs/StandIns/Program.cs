@@ -3,11 +3,14 @@
 // net.tcp://127.0.0.1:8101/AlmeTro with the binding AlmeTroHostProxy uses, built on this library,
 // and holds its state in memory.
 //
-//     mono StandIns.exe LOG_FOLDER
+//     mono StandIns.exe LOG_FOLDER CITYWORKS_PORT
 using System;
+using System.IO;
 using System.ServiceModel;
+using System.ServiceModel.Web;
 using System.Threading;
 using TalraRio.Entities.AlmeTroHost;
+using TalraRio.Entities.Cityworks;
 
 namespace TalraRio.StandIns
 {
@@ -28,6 +31,12 @@ namespace TalraRio.StandIns
             host.AddServiceEndpoint(typeof(IAlmeTroHost), binding, "net.tcp://127.0.0.1:8101/AlmeTro");
             host.Open();
             Console.WriteLine("Host service stand-in on net.tcp://127.0.0.1:8101/AlmeTro");
+
+            string cityworksAddress = string.Format("http://127.0.0.1:{0}/Services/AMS/", args[1]);
+            WebServiceHost cityworks = new WebServiceHost(new CityworksService(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cityworks-data.json")));
+            cityworks.AddServiceEndpoint(typeof(ICityworksServer), new WebHttpBinding(), cityworksAddress);
+            cityworks.Open();
+            Console.WriteLine("Cityworks stand-in on " + cityworksAddress);
 
             Thread.Sleep(Timeout.Infinite);
         }
