@@ -31,4 +31,15 @@ mono stubs/StandIns/bin/Debug/net48/StandIns.exe "$TALRARIO_HOST_LOGS" 8102 & pi
 wait_port 8101
 wait_port 8102
 
+# SMTP: Debian's aiosmtpd, keeping each message in a maildir
+export TALRARIO_SMTP_PORT=8025 TALRARIO_MAILDIR="$work/maildir"
+/usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:8025 -c aiosmtpd.handlers.Mailbox "$TALRARIO_MAILDIR" > "$work/smtp.log" 2>&1 & pids+=($!)
+wait_port 8025
+
+# S3: moto_server, which comes with the machine's Python
+moto=$( (ls /root/.pyenv/versions/*/bin/moto_server 2>/dev/null || command -v moto_server) | head -n 1)
+export AWS_ENDPOINT_URL_S3="http://127.0.0.1:5000"
+"$moto" -H 127.0.0.1 -p 5000 > "$work/moto.log" 2>&1 & pids+=($!)
+wait_port 5000
+
 dotnet test tests/TalraRio.Tests
