@@ -3,43 +3,11 @@
 # the stand-ins by their pids.
 set -euo pipefail
 cd "$(dirname "$0")"
+source stubs/standins.sh
 
-work=$(mktemp -d)
-pids=()
-stop() { kill "${pids[@]}" 2>/dev/null || true; rm -rf "$work"; }
-trap stop EXIT
-
-wait_port() {
-    for _ in $(seq 1 100); do
-        (echo > "/dev/tcp/127.0.0.1/$1") 2>/dev/null && return 0
-        sleep 0.2
-    done
-    echo "nothing listens on port $1" >&2
-    return 1
-}
-
-# SQL Server stand-in
-export TALRARIO_SQLSERVER="127.0.0.1,14330"
-python3 stubs/tds_sqlite_server.py 14330 "$work/sql" & pids+=($!)
-wait_port 14330
-
-# Host service stand-in, with the Cityworks stand-in on its own port
-dotnet build stubs/StandIns
-export TALRARIO_HOST_LOGS="$work/host-logs"
-export TALRARIO_CITYWORKS="http://127.0.0.1:8102"
-mono stubs/StandIns/bin/Debug/net48/StandIns.exe "$TALRARIO_HOST_LOGS" 8102 & pids+=($!)
-wait_port 8101
-wait_port 8102
-
-# SMTP: Debian's aiosmtpd, keeping each message in a maildir
-export TALRARIO_SMTP_PORT=8025 TALRARIO_MAILDIR="$work/maildir"
-/usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:8025 -c aiosmtpd.handlers.Mailbox "$TALRARIO_MAILDIR" > "$work/smtp.log" 2>&1 & pids+=($!)
-wait_port 8025
-
-# S3: moto_server, which comes with the machine's Python
-moto=$( (ls /root/.pyenv/versions/*/bin/moto_server 2>/dev/null || command -v moto_server) | head -n 1)
-export AWS_ENDPOINT_URL_S3="http://127.0.0.1:5000"
-"$moto" -H 127.0.0.1 -p 5000 > "$work/moto.log" 2>&1 & pids+=($!)
-wait_port 5000
+start_sqlserver
+start_host
+start_smtp
+start_s3
 
 dotnet test tests/TalraRio.Tests
