@@ -15,8 +15,8 @@ namespace TalraRio
         /// <summary>
         /// Each row in mergeRows must carry "Table Name", "Field Name", "Current Value", "New Value",
         /// "Merge_GUID" and "Update_ID". Approving writes New Value into the target table, rejecting
-        /// writes Current Value back. All rows share one open connection and run without a transaction, so a
-        /// failure partway leaves the earlier rows applied.
+        /// writes Current Value back. All rows share one open connection and run without a
+        /// transaction, so a failure partway leaves the earlier rows applied.
         /// </summary>
         public static void SubmitLogItems(IList<DataRowView> mergeRows, ITDBConnection itCon, bool approve)
         {
