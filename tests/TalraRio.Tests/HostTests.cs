@@ -78,7 +78,7 @@ namespace TalraRio.Tests
         }
 
         [Fact]
-        public void SqlConnectionIsMadeByTheHostAndListsItsFields()
+        public void ConnectionsAreMadeByTheHostAndListTheirFields()
         {
             string name = "Made-" + Guid.NewGuid().ToString("N");
 
@@ -91,6 +91,10 @@ namespace TalraRio.Tests
             Assert.Equal("Asset ID.", fields["ML_Name"]);
             Assert.Equal("Merge_GUID", fields["Merge_GUID"]);
             Assert.Equal(new[] { "ML_Name", "US_MH", "DS_MH", "Street", "Merge_GUID" }, fields.Keys);
+
+            ITDBConnection access = _host.CreateAccessConnection("Field", "/data/field/pipe.mdb");
+            Assert.Equal(DBConnectionType.Access, access.dbType);
+            Assert.Equal("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=/data/field/pipe.mdb;User Id=admin;Password=;", access.connectionString);
         }
 
         [Fact]
