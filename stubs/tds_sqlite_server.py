@@ -27,6 +27,7 @@ ERROR, ENVCHANGE, LOGINACK = 0xAA, 0xE3, 0xAD
 DONE_MORE, DONE_ERROR, DONE_COUNT, DONE_ATTN = 0x01, 0x02, 0x10, 0x20
 # Data types
 INTN, BITN, FLTN, DATETIMN, NVARCHAR, BIGVARBINARY = 0x26, 0x68, 0x6D, 0x6F, 0xE7, 0xA5
+GUIDN, DECIMALN, NUMERICN, NTEXT = 0x24, 0x6A, 0x6C, 0x63
 # SQL_Latin1_General_CP1_CI_AS
 COLLATION = bytes([0x09, 0x04, 0xD0, 0x00, 0x34])
 PLP_NULL, PLP_UNKNOWN = 0xFFFFFFFFFFFFFFFF, 0xFFFFFFFFFFFFFFFE
@@ -95,24 +96,17 @@ class Reader:
     def type_info(self):
         """Reads a parameter's TYPE_INFO, returning a function that reads its value."""
         tds_type = self.unpack("B")
-        if tds_type in (INTN, BITN, FLTN, DATETIMN, 0x6E, 0x24):
+        if tds_type in (INTN, BITN, FLTN, DATETIMN, GUIDN):
             self.unpack("B")
             return lambda: self.fixed_value(tds_type, self.take(self.unpack("B")))
-        if tds_type in (0x6A, 0x6C):
+        if tds_type in (DECIMALN, NUMERICN):
             self.take(2)
             scale = self.unpack("B")
             return lambda: self.decimal_value(self.take(self.unpack("B")), scale)
-        if tds_type == 0x28:
-            return lambda: self.date_value(self.take(self.unpack("B")), 0, None)
-        if tds_type == 0x2A:
-            scale = self.unpack("B")
-            return lambda: self.date_value(self.take(self.unpack("B")), 1, scale)
-        if tds_type in (NVARCHAR, 0xEF, 0xA7, 0xAF, BIGVARBINARY, 0xAD):
+        if tds_type in (NVARCHAR, BIGVARBINARY):
             max_length = self.unpack("H")
-            text = tds_type in (NVARCHAR, 0xEF, 0xA7, 0xAF)
-            if text:
+            if tds_type == NVARCHAR:
                 self.take(5)
-            encoding = "utf-16-le" if tds_type in (NVARCHAR, 0xEF) else "cp1252"
 
             def read():
                 if max_length == 0xFFFF:
@@ -120,19 +114,15 @@ class Reader:
                 else:
                     size = self.unpack("H")
                     data = None if size == 0xFFFF else self.take(size)
-                return data.decode(encoding) if text and data is not None else data
+                return data.decode("utf-16-le") if tds_type == NVARCHAR and data is not None else data
             return read
-        if tds_type in (0x63, 0x23, 0x22):
-            self.take(4)
-            if tds_type != 0x22:
-                self.take(5)
+        if tds_type == NTEXT:
+            # SqlClient sends a statement longer than 4000 characters as NTEXT.
+            self.take(9)
 
             def read_long():
                 size = self.unpack("I")
-                data = None if size == 0xFFFFFFFF else self.take(size)
-                if data is None or tds_type == 0x22:
-                    return data
-                return data.decode("utf-16-le" if tds_type == 0x63 else "cp1252")
+                return None if size == 0xFFFFFFFF else self.take(size).decode("utf-16-le")
             return read_long
         raise ValueError("parameter type 0x%02X is not supported" % tds_type)
 
@@ -144,17 +134,10 @@ class Reader:
             return int.from_bytes(data, "little", signed=True)
         if tds_type == FLTN:
             return struct.unpack("<d" if len(data) == 8 else "<f", data)[0]
-        if tds_type == 0x24:
+        if tds_type == GUIDN:
             return str(uuid.UUID(bytes_le=data)).upper()
-        if tds_type == 0x6E:
-            raw = struct.unpack("<i", data)[0] if len(data) == 4 else (struct.unpack("<i", data[:4])[0] << 32) | struct.unpack("<I", data[4:])[0]
-            return float(decimal.Decimal(raw) / 10000)
-        if len(data) == 8:
-            days, ticks = struct.unpack("<iI", data)
-            moment = datetime.datetime(1900, 1, 1) + datetime.timedelta(days=days, milliseconds=round(ticks * 10 / 3))
-        else:
-            days, minutes = struct.unpack("<HH", data)
-            moment = datetime.datetime(1900, 1, 1) + datetime.timedelta(days=days, minutes=minutes)
+        days, ticks = struct.unpack("<iI", data)
+        moment = datetime.datetime(1900, 1, 1) + datetime.timedelta(days=days, milliseconds=round(ticks * 10 / 3))
         return moment.isoformat(" ", "milliseconds" if moment.microsecond else "seconds")
 
     @staticmethod
@@ -164,17 +147,6 @@ class Reader:
         value = decimal.Decimal(int.from_bytes(data[1:], "little")).scaleb(-scale)
         value = value if data[0] == 1 else -value
         return int(value) if value == value.to_integral_value() else float(value)
-
-    @staticmethod
-    def date_value(data, with_time, scale):
-        if not data:
-            return None
-        date = datetime.date(1, 1, 1) + datetime.timedelta(days=int.from_bytes(data[-3:], "little"))
-        if not with_time:
-            return date.isoformat()
-        seconds = decimal.Decimal(int.from_bytes(data[:-3], "little")).scaleb(-scale)
-        moment = datetime.datetime.combine(date, datetime.time()) + datetime.timedelta(seconds=float(seconds))
-        return moment.isoformat(" ", "milliseconds" if moment.microsecond else "seconds")
 
 
 def column_type(values):
@@ -323,10 +295,13 @@ class Handler(socketserver.BaseRequestHandler):
             procedure = reader.take(name_length * 2).decode("utf-16-le").lower()
         reader.unpack("H")
         values = []
-        while reader.pos < len(data) and data[reader.pos] not in (0x80, 0xFF):
-            name = reader.take(reader.unpack("B") * 2).decode("utf-16-le")
-            reader.unpack("B")
-            values.append((name, reader.type_info()()))
+        try:
+            while reader.pos < len(data) and data[reader.pos] not in (0x80, 0xFF):
+                name = reader.take(reader.unpack("B") * 2).decode("utf-16-le")
+                reader.unpack("B")
+                values.append((name, reader.type_info()()))
+        except ValueError as failure:
+            return error(str(failure)) + done(DONEPROC, DONE_ERROR)
         if procedure not in (10, "sp_executesql"):
             return error("Only sp_executesql is supported, not %s." % procedure) + done(DONEPROC, DONE_ERROR)
         params = {name.lstrip("@"): value for name, value in values[2:]}
