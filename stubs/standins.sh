@@ -43,7 +43,7 @@ start_smtp() {
 # S3: moto_server, which comes with the machine's Python
 start_s3() {
     local moto
-    moto=$( (ls /root/.pyenv/versions/*/bin/moto_server 2>/dev/null || command -v moto_server) | head -n 1)
+    moto=$( (ls "$HOME"/.pyenv/versions/*/bin/moto_server 2>/dev/null || command -v moto_server) | head -n 1)
     export AWS_ENDPOINT_URL_S3="http://127.0.0.1:5000"
     "$moto" -H 127.0.0.1 -p 5000 > "$work/moto.log" 2>&1 & pids+=($!)
     wait_port 5000

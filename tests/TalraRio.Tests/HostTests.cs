@@ -131,7 +131,7 @@ namespace TalraRio.Tests
 
             string logName = "merge-" + Guid.NewGuid().ToString("N");
             Assert.True(_host.LogMergeResults(new List<string> { "merged A1" }, new List<string> { "failed A2" }, logName));
-            string logFolder = Environment.GetEnvironmentVariable("TALRARIO_HOST_LOGS") ?? "/tmp/host/logs";
+            string logFolder = Environment.GetEnvironmentVariable("TALRARIO_HOST_LOGS") ?? "/tmp/host-logs";
             Assert.Equal(new[] { "merged A1", "failed A2" }, File.ReadAllLines(Path.Combine(logFolder, logName + ".log")));
         }
 
